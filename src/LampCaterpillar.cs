@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class LampCaterpillar : MonoBehaviour
+{
+    public LampCaterpillar()
+    {
+    }
+    /// <summary>
+    /// Turns off with no bed or character check, unlike LampController.
+    /// </summary>
+    private void OnMouseUp()
+    {
+        GetComponent<Animator>().SetTrigger("LightOff");
+    }
+}
