@@ -190,6 +190,16 @@ namespace FenveFen
             return Vector2.Distance(transform.position, mDestPos.position) < minDistance;
         }
 
+        void Blink()
+        {
+            timeBlink += Time.deltaTime;
+            if (blinkable && timeBlink >= timedelay)
+            {
+                timeBlink = 0;
+                aura.DOFade(1, 0.6f).SetLoops(5).OnComplete(HideAura);
+            }
+        }
+
         void HideAura()
         {
             // Keeps the tint and only makes it transparent.
