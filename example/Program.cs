@@ -89,7 +89,7 @@ public static class Program
         GameObject go = new GameObject(name);
         go.SetActive(false);
         go.transform.position = position;
-        T c = typeof(T) == typeof(Transform) ? (T)(Component)go.transform : go.AddComponent<T>();
+        T c = go.GetComponent<T>() ?? go.AddComponent<T>();
         if (setup != null) setup(c);
         go.SetActive(true);
         return c;
