@@ -121,7 +121,9 @@ public class MiniGameTests : Game
         Berries apple = Fruit("apple"), pear = Fruit("pear");
         Tap(apple);
         Assert.Equal("s0", played.Last());
-        Run(0.9f);
+        Run(0.5f);
+        Tap(apple);
+        Run(0.4f);
         Assert.Empty(left.got);
         Run(0.2f);
         Assert.Equal(new object[] { "catch" }, left.got);

@@ -15,15 +15,18 @@ namespace FenveFen {
         public SpriteRenderer aura;
         private float timeBlink;
         private float timedelay;
+        private bool flying;
 
         void Start() {
             // The int overload gives 7, 8 or 9 seconds between flashes.
             timedelay = Random.Range(7, 10);
         }
         void OnMouseUp() {
+            if(flying) return;
+            flying = true;
 
             SceneController.Instance.PlayTouchFruit();
-            // cat flips on every tap, so successive fruit alternate between mlDest[0] and
+            // cat flips once per fruit, so successive fruit alternate between mlDest[0] and
             // mlDest[1]; mlDest needs at least two entries.
             SceneController.Instance.cat = !SceneController.Instance.cat;
             int index = !SceneController.Instance.cat ? 1 : 0;

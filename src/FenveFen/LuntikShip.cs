@@ -19,6 +19,7 @@ namespace FenveFen
         /// Blinks at most once every 10 seconds while blinkable.
         /// </summary>
         float timedelay = 10;
+        bool started;
         private void Awake()
         {
             Instance = this;
@@ -63,9 +64,10 @@ namespace FenveFen
 
 
             // Launch needs every window filled and closed plus the main character ready; an empty
-            // window list leaves only the last condition.
-            if (isShipReady())
+            // window list leaves only the last condition. The ship launches once.
+            if (!started && isShipReady())
             {
+                started = true;
                 SceneController.Instance.PlayCloseHatch();
                 blinkable = false;
                 // Waits 1 second after closing the hatch before starting the ship animation.
