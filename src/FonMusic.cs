@@ -16,7 +16,7 @@ public class FonMusic : MonoBehaviour {
     public void Start() {
 
         if(scene == Enums.Scenes.StartMaim1) {
-            GetComponent<AudioSource>().clip = fon[Random.Range(0, fon.Count)] as AudioClip;
+            GetComponent<AudioSource>().clip = fon[Random.Range(0, fon.Count)];
             GetComponent<AudioSource>().Play();
             GetComponent<AudioSource>().loop = true;
         } else if(scene == Enums.Scenes.Map) {
@@ -28,19 +28,19 @@ public class FonMusic : MonoBehaviour {
 
                 GetComponent<AudioSource>().loop = false;
                 PlayerPrefs.SetInt("Level", 0);
-                GetComponent<AudioSource>().clip = speach[0] as AudioClip;
+                GetComponent<AudioSource>().clip = speach[0];
                 GetComponent<AudioSource>().Play();
             } else if(PlayerPrefs.GetInt("Level") == 9) {
                 GetComponent<AudioSource>().volume = 1;
 
                 GetComponent<AudioSource>().loop = false;
-				GetComponent<AudioSource>().clip = speach[1] as AudioClip;
+				GetComponent<AudioSource>().clip = speach[1];
                 GetComponent<AudioSource>().Play();
                 // Started by name, so the coroutine method must keep this exact name.
                 StartCoroutine("f_LoadMenu");
             } else {
                 GetComponent<AudioSource>().volume = 0.5f;
-                GetComponent<AudioSource>().clip = fon2[Random.Range(0, fon2.Count)] as AudioClip;
+                GetComponent<AudioSource>().clip = fon2[Random.Range(0, fon2.Count)];
                 GetComponent<AudioSource>().Play();
                 GetComponent<AudioSource>().loop = true;
             }
@@ -49,7 +49,7 @@ public class FonMusic : MonoBehaviour {
 
             // Room scenes play their music at a quarter volume, the map at half.
             GetComponent<AudioSource>().volume = 0.25f;
-            GetComponent<AudioSource>().clip = fon2[Random.Range(0, fon2.Count)] as AudioClip;
+            GetComponent<AudioSource>().clip = fon2[Random.Range(0, fon2.Count)];
             GetComponent<AudioSource>().Play();
             GetComponent<AudioSource>().loop = true;
 
@@ -65,7 +65,7 @@ public class FonMusic : MonoBehaviour {
 
         yield return new WaitForSeconds(GetComponent<AudioSource>().clip.length);
 
-		GetComponent<AudioSource>().clip = speach[0] as AudioClip;
+		GetComponent<AudioSource>().clip = speach[0];
 
         StartMenu.f_SetKey(StartMenu.k_LvlType, 666);
 
