@@ -265,13 +265,11 @@ public class SceneController : MonoBehaviour {
 		case Enums.Scenes.MilaRoom:
 			// Find looks the object up by name. If it is renamed or lacks an AudioSource, this
 			// throws. Its own audio is stopped so it does not overlap the bed clip.
-			GameObject tempMila = GameObject.Find ("mila");
-			tempMila.GetComponent<AudioSource> ().Stop ();
+			GameObject.Find ("mila").GetComponent<AudioSource> ().Stop ();
 			AudioSource.PlayClipAtPoint(Instance._sound[4], Camera.main.transform.position);
 			break;
 		case Enums.Scenes.babaKapaRoom:
-			GameObject tempKapa = GameObject.Find ("babaKapaAnim");
-			tempKapa.GetComponent<AudioSource> ().Stop ();
+			GameObject.Find ("babaKapaAnim").GetComponent<AudioSource> ().Stop ();
 			AudioSource.PlayClipAtPoint(Instance._sound[3], Camera.main.transform.position);
 			break;
 		case Enums.Scenes.generalRoom:
@@ -281,8 +279,7 @@ public class SceneController : MonoBehaviour {
 			AudioSource.PlayClipAtPoint(Instance._sound[2], Camera.main.transform.position);
 			break;
 		case Enums.Scenes.pchelenokRoom:
-			GameObject tempPchelenok = GameObject.Find ("pchelenok");
-			tempPchelenok.GetComponent<AudioSource> ().Stop ();
+			GameObject.Find ("pchelenok").GetComponent<AudioSource> ().Stop ();
 			AudioSource.PlayClipAtPoint(Instance._sound[3], Camera.main.transform.position);
 			break;
 		case Enums.Scenes.piskarPoom:

@@ -101,8 +101,7 @@ namespace FenveFen {
                     // Level goes up only the first time a room is finished: the room's key is set
                     // to 42 below, and MotyaMiniGame never counts.
                     if(PlayerPrefs.GetInt(Application.loadedLevelName) != 42 && Application.loadedLevelName.Equals("MotyaMiniGame") == false) {
-                        int New_lvl = PlayerPrefs.GetInt("Level") + 1;
-                        PlayerPrefs.SetInt("Level", New_lvl);
+                        PlayerPrefs.SetInt("Level", PlayerPrefs.GetInt("Level") + 1);
                     }
 
                     if(Application.loadedLevelName.Equals("MotyaMiniGame") == false) {

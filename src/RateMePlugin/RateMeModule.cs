@@ -355,17 +355,11 @@ namespace RateMePlugin
 
         private string GetAppAlias()
         {
-            string alias = string.Empty;
-            alias = GetBundleID();
-
-            return alias;
+            return GetBundleID();
         }
         private string GetAppMarketURL(string app_alias)
         {
-            string url = string.Empty;
-            url = android_makret_app_url + app_alias;
-
-            return url;
+            return android_makret_app_url + app_alias;
         }
         static string GetBundleID()
         {
