@@ -2,9 +2,6 @@ using UnityEngine;
 
 public class LampCaterpillar : MonoBehaviour
 {
-    public LampCaterpillar()
-    {
-    }
     /// <summary>
     /// Turns off with no bed or character check, unlike LampController.
     /// </summary>

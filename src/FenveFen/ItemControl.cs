@@ -19,10 +19,6 @@ namespace FenveFen
         public bool blinkable;
         public bool needArrow;
         public SpriteRenderer aura;
-        public ItemControl()
-        {
-
-        }
         float timeBlink;
         float timedelay;
         private void Start()
@@ -39,15 +35,7 @@ namespace FenveFen
                 mDestPos = transform;
             }
 
-            try
-            {
-                mcMoving = GetComponent<Moving>();
-            }
-            catch (System.Exception)
-            {
-
-                throw;
-            }
+            mcMoving = GetComponent<Moving>();
             print(mcMoving + "<>" + gameObject.name );
             Blink();
         }

@@ -6,10 +6,6 @@ namespace FenveFen
     public class LampController : MonoBehaviour
     {
         public int index;
-        public LampController()
-        {
-
-        }
         private void OnMouseUp()
         {
             LightOff();
@@ -43,10 +39,6 @@ namespace FenveFen
     public class LampIskra : MonoBehaviour 
     {
         public ParticleSystem iskra;
-        public LampIskra()
-        {
-
-        }
         private void OnMouseUp()
         {
             SceneMotyaController.Instance.PlayBool();
