@@ -57,12 +57,12 @@ public class SceneController : MonoBehaviour {
 			mdTrigers [mlTrigers [i]] = false;
 		}
 
-		// The scene at build index 9 gets no opening voice line.
-		if (Application.loadedLevel != 9) {
+		// tetyaMotyaRoom gets no opening voice line.
+		if (Application.loadedLevel != (int)Enums.Scenes.tetyaMotyaRoom) {
 			SoundController.Instance.PlaySoundChar(0);
 		}
-		if (Application.loadedLevel == 11) {
-			// At build index 11 the first listed trigger starts satisfied. mlTrigers must not be
+		if (Application.loadedLevel == (int)Enums.Scenes.MotyaMiniGame) {
+			// In MotyaMiniGame the first listed trigger starts satisfied. mlTrigers must not be
 			// empty there, or the indexer throws.
 			mdTrigers [mlTrigers[0]] = true;
 		}

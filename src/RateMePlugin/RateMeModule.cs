@@ -29,7 +29,7 @@ namespace RateMePlugin
         /// Starting at minus one interval lets the first check pass at once: at Time.time 0, 0 -
         /// (-60) = 60, which meets the 60-second interval.
         /// </summary>
-        private float last_time = -60.0f; // to give permit at the start
+        private float last_time = -time_interval; // to give permit at the start
 
 
         public bool scene_mode = false;
