@@ -443,14 +443,14 @@ public class SceneController : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// idnex 0 to 2 selects clips 3 to 5 in caterpillarRoom and clips 0 to 2 in tetyaMotyaRoom.
+	/// index 0 to 2 selects clips 3 to 5 in caterpillarRoom and clips 0 to 2 in tetyaMotyaRoom.
 	/// Other values and other scenes play nothing.
 	/// </summary>
-	public void PlayCaterpillarGoSleep(int idnex)
+	public void PlayCaterpillarGoSleep(int index)
 	{
 		switch (scene) {
 			case Enums.Scenes.caterpillarRoom:
-			switch (idnex) {
+			switch (index) {
 			case 0:
 				AudioSource.PlayClipAtPoint (Instance._sound [3], Camera.main.transform.position);
 				break;
@@ -463,7 +463,7 @@ public class SceneController : MonoBehaviour {
 			}
 			break;
 		case Enums.Scenes.tetyaMotyaRoom:
-			switch (idnex) {
+			switch (index) {
 			case 0:
 				AudioSource.PlayClipAtPoint (Instance._sound [0], Camera.main.transform.position);
 				break;

@@ -29,11 +29,11 @@ public class SoundController : MonoBehaviour
     }
 
     /// <summary>
-    /// sClipCount must be below the number of clips found for this build index, or this throws.
+    /// index must be below the number of clips found for this build index, or this throws.
     /// </summary>
-    public void PlaySoundChar(int sClipCount)
+    public void PlaySoundChar(int index)
     {
-        activeclip = phrasesMainChar[sClipCount];
+        activeclip = phrasesMainChar[index];
         print("zvuk");
         AudioSource.PlayClipAtPoint(activeclip, soundControllerPos);
         // The follow-up clip runs at most once per SoundController, and only in pchelenok and

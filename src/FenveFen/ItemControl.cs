@@ -10,7 +10,7 @@ namespace FenveFen
         public string nameTrigerObj;
         public Transform mDestPos;
         public float minDistance;
-        private Vector3 mStarPos;
+        private Vector3 mStartPos;
         public OutputObject target;
         public bool isTrigerObj = false;
         public bool objNotTriger = false;
@@ -27,7 +27,7 @@ namespace FenveFen
             timedelay = Random.Range(7, 10);
             // Home point for items dropped off target; OnMouseDown refreshes it for items that
             // move on their own.
-            mStarPos = transform.position;
+            mStartPos = transform.position;
             // A non-trigger item measures against itself, so the distance is always 0 and it
             // counts as in place whenever minDistance is above 0.
             if (!isTrigerObj)
@@ -53,7 +53,7 @@ namespace FenveFen
             {
                 // A Moving item drifts, so it returns to where it was picked up rather than to its
                 // spawn point.
-                mStarPos = transform.position;
+                mStartPos = transform.position;
             }
             switch (SceneController.Instance.scene)
             {
@@ -145,7 +145,7 @@ namespace FenveFen
             {
                 SceneController.Instance.PlayBackSubject();
                 // The Moving tween resumes only after the item is back home.
-                transform.DOMove(mStarPos, 0.5f)
+                transform.DOMove(mStartPos, 0.5f)
                          .OnComplete(() =>
                          {
                              SetAnimatedPlay();

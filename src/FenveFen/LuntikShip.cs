@@ -45,17 +45,17 @@ namespace FenveFen
         }
 
 
-        public bool isCharInShip(int windowNimaber)
+        public bool isCharInShip(int windowNumber)
         {
             // Throws on an index outside the window list.
-            return mlWindowsShip[windowNimaber].isCharInShip;
+            return mlWindowsShip[windowNumber].isCharInShip;
         }
 
-        public bool isWindowClose(int windowNimaber)
+        public bool isWindowClose(int windowNumber)
         {
             // Index -1 means no window was found and counts as open; higher out-of-range indices
             // still throw.
-            if (windowNimaber >= 0) return mlWindowsShip[windowNimaber].isClose;
+            if (windowNumber >= 0) return mlWindowsShip[windowNumber].isClose;
             return false;
         }
 
@@ -109,19 +109,19 @@ namespace FenveFen
         /// <summary>
         /// Picks the nearest window within 1.5 units; the id stays -1 when none is that close.
         /// </summary>
-        public Dest fPutCharInShip(MiniGamesChar charsterMiniGamesChar)
+        public Dest fPutCharInShip(MiniGamesChar character)
         {
             Dest dest = new Dest();
             foreach (ItemsShip item in mlWindowsShip)
             {
-                if (Vector2.Distance(item.window.transform.position, charsterMiniGamesChar.gameObject.transform.position) < 1.5f)
+                if (Vector2.Distance(item.window.transform.position, character.gameObject.transform.position) < 1.5f)
                 {
-                    if (Vector2.Distance(item.window.transform.position, charsterMiniGamesChar.gameObject.transform.position) < dest.ditantion)
+                    if (Vector2.Distance(item.window.transform.position, character.gameObject.transform.position) < dest.distance)
                     {
                         // The window's own windowCount is returned, not its list position, and
                         // callers use it as a list index, so the two must match.
                         dest.id = item.windowCount;
-                        dest.ditantion = Vector2.Distance(item.window.transform.position, charsterMiniGamesChar.gameObject.transform.position);
+                        dest.distance = Vector2.Distance(item.window.transform.position, character.gameObject.transform.position);
                     }
                 }
             }
@@ -136,11 +136,11 @@ namespace FenveFen
     public class Dest
     {
         public int id;
-        public float ditantion;
+        public float distance;
         /// <summary>
         /// Starting distance 1.5 matches the search radius, so only closer windows replace it.
         /// </summary>
-        public Dest() { id = -1; ditantion = 1.5f; }
+        public Dest() { id = -1; distance = 1.5f; }
     }
 
     [System.Serializable]

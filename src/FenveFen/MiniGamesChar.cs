@@ -29,25 +29,25 @@ namespace FenveFen
 
         private void OnMouseUp()
         {
-            int id = LuntikShip.Instance.fPutCharInShip(this).id;
+            int window = LuntikShip.Instance.fPutCharInShip(this).id;
             Vector2 dest;
             
-            print(LuntikShip.Instance.isWindowClose(id));
+            print(LuntikShip.Instance.isWindowClose(window));
             // Dropping near a closed window or far from any window sends the character back to its
             // start.
-            if (id != -1 && !LuntikShip.Instance.isWindowClose(id))
+            if (window != -1 && !LuntikShip.Instance.isWindowClose(window))
             {
                 SceneController.Instance.PlayOpenWindow();
-                dest = LuntikShip.Instance.mlWindowsShip[id].window.transform.position;
+                dest = LuntikShip.Instance.mlWindowsShip[window].window.transform.position;
                 SceneController.Instance.PlayPlaceSubject();
                 transform.DOMove(dest, 0.5f).OnComplete(() =>
                 {
                     // Shows this character's copy in the window; its id must index CharList.
-                    LuntikShip.Instance.mlWindowsShip[id].CharList[this.id].SetActive(true);
+                    LuntikShip.Instance.mlWindowsShip[window].CharList[this.id].SetActive(true);
 
-                    LuntikShip.Instance.mlWindowsShip[id].isCharInShip = true;
+                    LuntikShip.Instance.mlWindowsShip[window].isCharInShip = true;
                     // Closing the window first lets CanStart see this window as filled and closed.
-                    LuntikShip.Instance.FWindowClosed(id);
+                    LuntikShip.Instance.FWindowClosed(window);
                     this.gameObject.SetActive(false);
                     LuntikShip.Instance.CanStart();
                 });

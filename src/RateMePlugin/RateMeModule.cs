@@ -234,10 +234,10 @@ namespace RateMePlugin
         /// Hiding skips CanShow; showing needs CanShow unless forced. Returns true only when a
         /// panel was toggled or a scene switch was made.
         /// </summary>
-        public bool ShowDialogue(bool show = true,  bool forse = false)
+        public bool ShowDialogue(bool show = true,  bool force = false)
         {
             bool flag = false;
-            if (forse || !show || CanShow(Time.time))
+            if (force || !show || CanShow(Time.time))
             {
                 // Showing clears the earlier star choice so it cannot carry over into this
                 // dialogue.
@@ -346,7 +346,7 @@ namespace RateMePlugin
 
         }
 
-        private string android_makret_app_url = "market://details?id=";
+        private string android_market_app_url = "market://details?id=";
         private string ios_market_app_url = "itms-apps://itunes.apple.com/app/";
         private string wp_market_app_url = "ms-windows-store:navigate?appid=";
 
@@ -359,7 +359,7 @@ namespace RateMePlugin
         }
         private string GetAppMarketURL(string app_alias)
         {
-            return android_makret_app_url + app_alias;
+            return android_market_app_url + app_alias;
         }
         static string GetBundleID()
         {
